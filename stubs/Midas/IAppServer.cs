@@ -1,0 +1,27 @@
+// Stand-in for the MIDAS / DataSnap IAppServer interface, which comes from a type library that no
+// package registry serves. It holds only the members that KEdCstdl implements, with its signatures.
+using System.Runtime.InteropServices;
+
+namespace Midas
+{
+    /// <summary>
+    /// IAppServer: interfaz de proveedores que llaman los clientes de datos MIDAS.
+    /// </summary>
+    [ComVisible(true)]
+    public interface IAppServer
+    {
+        object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData);
+
+        object AS_GetRecords(string ProviderName, int Count, out int RecsOut, int Options, string CommandText, ref object Params, ref object OwnerData);
+
+        object AS_DataRequest(string ProviderName, object Data);
+
+        object AS_GetProviderNames();
+
+        object AS_GetParams(string ProviderName, ref object OwnerData);
+
+        object AS_RowRequest(string ProviderName, object Row, int RequestType, ref object OwnerData);
+
+        void AS_Execute(string ProviderName, string CommandText, ref object Params, ref object OwnerData);
+    }
+}
