@@ -422,8 +422,13 @@ namespace KEdCstdlBD
         {
             //Se le asigna lo recibido por parametro a las variables globales
             g_valueA = valueA;
-            // Each call replaces com with a new channel. The previous channel is not closed here.
+            // Each call replaces com with a new channel. The previous channel is aborted first.
             g_valueB = valueB;
+
+            if (com != null)
+            {
+                ((IClientChannel)com).Abort();
+            }
 
             //Se obtiene el servicio por medio de la clase ServiceWrapper y se le asigna a la variable global com
             com = new ServiceWrapper<KEdCstdlBD.ServiceReference.IKEdCstdlWCF>(valueA, valueB).Channel;
