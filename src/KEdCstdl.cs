@@ -160,7 +160,7 @@ namespace KEdCstdlBD
                 Params = "";
                 return datos;
             }
-            catch (TimeoutException t)
+            catch (TimeoutException)
             {
                 InicializaServer();
 
@@ -186,7 +186,6 @@ namespace KEdCstdlBD
             // Data must be DBNull or object[]. DBNull is sent as { "" }. The cast sits outside the
             // try, so any other type raises InvalidCastException unwrapped.
             object[] parametros;
-            object datos;
 
             if (Data is DBNull)
             {
@@ -766,7 +765,7 @@ namespace KEdCstdlBD
             {
                 throw (new COMException(e.Message));
             }
-            catch (CommunicationException e)
+            catch (CommunicationException)
             {
                 // EjecutarSQL and Progreso retry once after reconnecting, unlike EjecBorrado. If
                 // the first attempt reached the server before failing, the statement may run
@@ -783,7 +782,7 @@ namespace KEdCstdlBD
 
                 return result;
             }
-            catch (TimeoutException t)
+            catch (TimeoutException)
             {
                 InicializaServer();
 
@@ -870,7 +869,7 @@ namespace KEdCstdlBD
             {
                 throw (new COMException(e.Message));
             }
-            catch (CommunicationException e)
+            catch (CommunicationException)
             {
                 // Same single reconnect and retry as EjecutarSQL. An exception from the retry
                 // propagates unwrapped.
@@ -884,7 +883,7 @@ namespace KEdCstdlBD
 
                 return result;
             }
-            catch (TimeoutException t)
+            catch (TimeoutException)
             {
                 InicializaServer();
 
