@@ -509,10 +509,10 @@ namespace KEdCstdlBD
                 p_txtError = e.Message;
                 return 0;
             }
-            catch (TimeoutException Message)
+            catch (TimeoutException t)
             {
                 p_data_out = 0;
-                p_txtError = Message.Message;
+                p_txtError = t.Message;
                 return 0;
             }
             catch (Exception e)
