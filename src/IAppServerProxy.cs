@@ -15,9 +15,9 @@ namespace KEdCstdlBD
         /// <summary>
         /// Set_Appserver
         /// </summary>
-        /// <param name="valueA"></param>
-        /// <param name="valueB"></param>
-        void Set_Appserver(string valueA, string valueB);
+        /// <param name="pStServidor">Servidor de aplicaciones</param>
+        /// <param name="pStPuerto">Puerto del servidor de aplicaciones</param>
+        void Set_Appserver(string pStServidor, string pStPuerto);
 
         /// <summary>
         ///  Si el programa o usuario esta bloqueado no deja ingresar

@@ -388,12 +388,12 @@ namespace KEdCstdlBD
         private string g_Txterror;
 
         /// <summary>
-        /// g_valueA and g_valueB hold the last arguments given to Set_Appserver and are reused to
+        /// g_Servidor and g_Puerto hold the last arguments given to Set_Appserver and are reused to
         /// rebuild the channel.
         /// </summary>
-        private string g_valueA;
+        private string g_Servidor;
 
-        private string g_valueB;
+        private string g_Puerto;
 
         /// <summary>
         /// Rebuilds the channel from the stored Set_Appserver arguments and repeats the last login
@@ -402,7 +402,7 @@ namespace KEdCstdlBD
         /// </summary>
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_Servidor, g_Puerto);
 
             // This call writes g_data_in again with the same stored value, and it overwrites
             // g_data_out and g_Txterror.
@@ -415,14 +415,14 @@ namespace KEdCstdlBD
         /// <summary>
         /// 
         /// </summary>
-        /// <param name="valueA"></param>
-        /// <param name="valueB"></param>
-        public void Set_Appserver(string valueA, string valueB)
+        /// <param name="pStServidor">Servidor de aplicaciones</param>
+        /// <param name="pStPuerto">Puerto del servidor de aplicaciones</param>
+        public void Set_Appserver(string pStServidor, string pStPuerto)
         {
             //Se le asigna lo recibido por parametro a las variables globales
-            g_valueA = valueA;
+            g_Servidor = pStServidor;
             // Each call replaces com with a new channel. The previous channel is aborted first.
-            g_valueB = valueB;
+            g_Puerto = pStPuerto;
 
             if (com != null)
             {
@@ -430,7 +430,7 @@ namespace KEdCstdlBD
             }
 
             //Se obtiene el servicio por medio de la clase ServiceWrapper y se le asigna a la variable global com
-            com = new ServiceWrapper<KEdCstdlBD.ServiceReference.IKEdCstdlWCF>(valueA, valueB).Channel;
+            com = new ServiceWrapper<KEdCstdlBD.ServiceReference.IKEdCstdlWCF>(pStServidor, pStPuerto).Channel;
         }
 
         /// <summary>

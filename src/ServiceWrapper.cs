@@ -15,14 +15,14 @@ namespace KactusDiscovery
         public T Channel { get; private set; }
 
         /// <summary>
-        /// Crea el canal a net.tcp://valueA:valueB/ seguido del nombre del contrato.
+        /// Crea el canal a net.tcp://pStServidor:pStPuerto/ seguido del nombre del contrato.
         /// </summary>
-        /// <param name="valueA">Servidor de aplicaciones</param>
-        /// <param name="valueB">Puerto del servidor de aplicaciones</param>
-        public ServiceWrapper(string valueA, string valueB)
+        /// <param name="pStServidor">Servidor de aplicaciones</param>
+        /// <param name="pStPuerto">Puerto del servidor de aplicaciones</param>
+        public ServiceWrapper(string pStServidor, string pStPuerto)
         {
             NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
-            EndpointAddress direccion = new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name);
+            EndpointAddress direccion = new EndpointAddress("net.tcp://" + pStServidor + ":" + pStPuerto + "/" + typeof(T).Name);
 
             Channel = new ChannelFactory<T>(binding, direccion).CreateChannel();
         }
