@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics.CodeAnalysis;
 using System.Runtime.InteropServices;
 using KactusDiscovery;
 using System.ServiceModel;
@@ -125,7 +124,7 @@ namespace KEdCstdlBD
                 Params = "";
             }
 
-            if (Params is object[] && !(Params is DBNull))
+            if (Params is object[])
             {
                 parametros = (object[])Params;
             }
@@ -421,9 +420,9 @@ namespace KEdCstdlBD
         {
             //Se le asigna lo recibido por parametro a las variables globales
             g_Servidor = pStServidor;
-            // Each call replaces com with a new channel. The previous channel is aborted first.
             g_Puerto = pStPuerto;
 
+            // Each call replaces com with a new channel. The previous channel is aborted first.
             if (com != null)
             {
                 ((IClientChannel)com).Abort();
@@ -684,9 +683,7 @@ namespace KEdCstdlBD
 
                 parametros = (object[])pDataIN;
 
-                int result = com.GenerarRMT(parametros);
-
-                return result;
+                return com.GenerarRMT(parametros);
             }
             catch (FaultException e)
             {
